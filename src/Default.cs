@@ -41,9 +41,10 @@ namespace XmlParsingStream
                 }
             }
 
-            var writer = XmlWriter.Create("");
+            var writer = XmlWriter.Create(Response.Output);
 
             writer.WriteStartElement("messges");
+            writer.Close();
         }
     }
 }
