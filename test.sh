@@ -15,6 +15,8 @@ seen() { grep -q "ReadElementString ().*:$1]" log; }
 for i in {1..60}; do [ "$(get)" = 200 ] && break; sleep 1; done
 ok "page renders" '[ $(get) = 200 ] && grep -q "<messges />" out && grep -q form1 out'
 ok "each message read" 'seen "Hello Ann" && seen "Hi Bob"'
+echo '<messages><message to="a" from="b">x</message><message to="c" from="d">y</message></messages>' >App_Data/Data.xml
+ok "message after a message read" '[ $(get) = 200 ] && seen x && seen y'
 echo '<messages><message>' >App_Data/Data.xml
 ok "malformed data fails" '[ $(get) = 500 ] && grep -q XmlException out'
 kill $m $n

@@ -19,7 +19,7 @@ namespace XmlParsingStream
         {
             var rdr = XmlReader.Create(Server.MapPath("~/App_Data/Data.xml"));
 
-            while (rdr.Read())
+            while (rdr.NodeType == XmlNodeType.Element && rdr.LocalName == "message" || rdr.Read())
             {
                 Debugger.Log(0, "info", $"read: {rdr.Name}\n");
                 // IsStartElement also calls MoveToContent, skipping whitespace and comments first.
@@ -34,7 +34,7 @@ namespace XmlParsingStream
                             var to = rdr.GetAttribute("to");
                             var from = rdr.GetAttribute("from");
                             // Reads the text content and advances the reader past the end tag, so
-                            // the next Read starts at the node following this message.
+                            // the loop takes a message that follows at once without another Read.
                             var msg = rdr.ReadElementString();
                             break;
                     }
