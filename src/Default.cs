@@ -17,8 +17,7 @@ namespace XmlParsingStream
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            var rdr = XmlReader.Create(Server.MapPath("~/App_Data/Data.xml"));
-
+            using (var rdr = XmlReader.Create(Server.MapPath("~/App_Data/Data.xml")))
             while (rdr.NodeType == XmlNodeType.Element && rdr.LocalName == "message" || rdr.Read())
             {
                 Debugger.Log(0, "info", $"read: {rdr.Name}\n");
